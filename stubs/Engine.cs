@@ -110,6 +110,10 @@ namespace UnityEngine {
 			return components.OfType<T>().FirstOrDefault();
 		}
 
+		public T[] GetComponents<T>() where T : class {
+			return components.OfType<T>().ToArray();
+		}
+
 		public T AddComponent<T>() where T : Component, new() {
 			return (T)Add(new T());
 		}

@@ -58,7 +58,7 @@ namespace UnityEngine {
 	public sealed class GameObject : Object {
 		public string tag = "Untagged";
 		internal readonly List<Component> components = new List<Component>();
-		internal bool activeSelf = true;
+		internal bool active = true;
 		internal bool live;
 		internal bool kept;
 
@@ -78,12 +78,16 @@ namespace UnityEngine {
 			Engine.objects.Add(this);
 		}
 
+		public bool activeSelf {
+			get { return active; }
+		}
+
 		public bool activeInHierarchy {
-			get { return activeSelf && (!transform.parent || transform.parent.gameObject.activeInHierarchy); }
+			get { return active && (!transform.parent || transform.parent.gameObject.activeInHierarchy); }
 		}
 
 		public void SetActive(bool value) {
-			ChangeActivity(() => activeSelf = value);
+			ChangeActivity(() => active = value);
 		}
 
 		/// <summary>
@@ -390,7 +394,7 @@ namespace UnityEngine {
 		static GameObject Copy(GameObject original, Dictionary<Object, Object> copies) {
 			GameObject copy = new GameObject(original.name, original.transform is RectTransform ? new Type[] { typeof(RectTransform) } : new Type[0]);
 			copy.tag = original.tag;
-			copy.activeSelf = original.activeSelf;
+			copy.active = original.active;
 			copy.transform.localPosition = original.transform.localPosition;
 			copy.transform.localRotation = original.transform.localRotation;
 			copy.transform.localScale = original.transform.localScale;

@@ -31,7 +31,7 @@ public static class Commands {
 				return !Engine.QuitRequested;
 			}
 			Do(words);
-		} catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException) {
+		} catch (Exception e) {
 			Console.WriteLine(e.Message.StartsWith("no ") ? e.Message : Usage);
 		}
 		Run(Engine.FrameSeconds);

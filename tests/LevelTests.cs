@@ -37,6 +37,7 @@ public class LevelTests : GameTest {
 		ChooseArrows();
 		Drive("Track0Enter");
 		Play("send MAIN CancelRace", "move Car1 7 0 7", "send MAIN ResetCar");
+		Assert.True(Time.timeScale == 1 && !Shown("Briefing"));
 		Assert.Equal(Position("Track0Enter"), Position("Car1"));
 		Play("send MAIN AddMoney 50");
 		Assert.Equal("50", TextOf("Money"));

@@ -98,7 +98,9 @@ public class MenuTests : GameTest {
 
 	[Fact]
 	public void GarageBrowsingWrapsAndShowsLockPriceOrSelect() {
+		Printed();
 		Play("send MAIN OnBtnGarage");
+		Assert.Contains("Chartboost shows an interstitial", Printed());
 		Assert.True(Shown("Car0") && Shown("SelectLbl") && !Shown("SelectBtn") && !Shown("LockIcon"));
 		Play("send MAIN OnBtnPrev");
 		Assert.True(Shown("Car2") && !Shown("Car0") && Shown("LockIcon") && Shown("BuyBtn") && !Shown("SelectBtn"));

@@ -175,7 +175,6 @@ namespace UnityEngine {
 		public GameObject gameObject { get; internal set; }
 
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
@@ -305,13 +304,6 @@ namespace UnityEngine {
 			return objects.Where(o => o.live && !o.transform.parent).ToList();
 		}
 
-		public static void Run(float seconds) {
-			int frames = Math.Max(1, (int)Math.Round(seconds / FrameSeconds));
-			for (int i = 0; i < frames && !QuitRequested; i++) {
-				Frame();
-			}
-		}
-
 		public static void Frame() {
 			frame++;
 			Time.Advance(FrameSeconds);
@@ -339,7 +331,6 @@ namespace UnityEngine {
 				}
 			}
 			Phase("LateUpdate");
-			Input.EndFrame();
 			foreach (GameObject o in pendingDestroy.ToList()) {
 				DestroyNow(o);
 			}

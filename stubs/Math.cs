@@ -17,10 +17,6 @@ namespace UnityEngine {
 		public static float Distance(Vector2 a, Vector2 b) {
 			return (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
 		}
-
-		public override string ToString() {
-			return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
-		}
 	}
 
 	public struct Vector3 {
@@ -171,10 +167,6 @@ namespace UnityEngine {
 			Vector3 u = new Vector3(q.x, q.y, q.z);
 			Vector3 t = 2 * Vector3.Cross(u, v);
 			return v + q.w * t + Vector3.Cross(u, t);
-		}
-
-		public override string ToString() {
-			return eulerAngles.ToString();
 		}
 	}
 

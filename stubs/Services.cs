@@ -82,10 +82,6 @@ namespace UnityEngine {
 			nextTouches = new Touch[0];
 		}
 
-		internal static void EndFrame() {
-			touches = new Touch[0];
-		}
-
 		internal static void Reset() {
 			pressed.Clear();
 			down.Clear();
@@ -195,11 +191,6 @@ namespace UnityEngine {
 
 		public void SetColor(string name, Color color) {
 			colors[name] = color;
-		}
-
-		public Color GetColor(string name) {
-			Color color;
-			return colors.TryGetValue(name, out color) ? color : new Color(0, 0, 0, 0);
 		}
 
 		public override string ToString() {

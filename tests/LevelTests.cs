@@ -194,8 +194,7 @@ public class LevelTests : GameTest {
 		Play("wait 0.5");
 		Assert.Equal(stopped.eulerAngles, marker.localRotation.eulerAngles);
 
-		Color color = Obj("TrafficAuto1").GetComponent<Renderer>().material.GetColor("_CarColor");
-		Assert.Equal(1, color.a);
+		Assert.Matches(@"^_CarColor RGBA\(.*, 1\.000\)$", Obj("TrafficAuto1").GetComponent<Renderer>().material.ToString());
 		Play("move Car0 0 0 200", "wait 1");
 		Vector3 parked = Position("Traffic1");
 		Play("wait 1");

@@ -78,12 +78,14 @@ public class MouseOrbitImproved : MonoBehaviour {
 						Touch secondTouch = Input.GetTouch(1);
 						curDist = Vector2.Distance(firstTouch.position, secondTouch.position);
 						// Spreading fingers moves the camera out and pinching moves it in. Each
-						// step is the distance between the two touch deltas times pinchSpeed / 10.
+						// step is the distance between the two touch deltas times pinchSpeed / 10,
+						// and the distance stays between minDistance and maxDistance.
 						if(curDist > lastDist) {
 							distance += Vector2.Distance(firstTouch.deltaPosition, secondTouch.deltaPosition) * pinchSpeed / 10.0f;
 						} else {
 							distance -= Vector2.Distance(firstTouch.deltaPosition, secondTouch.deltaPosition) * pinchSpeed / 10.0f;
 						}
+						distance = Mathf.Clamp(distance, minDistance, maxDistance);
 						
 						lastDist = curDist;
 						ManualRotate();

@@ -227,8 +227,12 @@ public class LevelTests : GameTest {
 		Play("touch 100 100 0 -100");
 		Assert.Equal(80, camera.eulerAngles.x, 2);
 		Play("touch 0 0 -5 0 100 0 5 0");
-		Assert.Equal(1.6f, orbit.distance, 4);
-		Assert.Equal(1.6f, Vector3.Distance(camera.position, orbit.target.position), 4);
+		Assert.Equal(1.5f, orbit.distance, 4);
+		Play("touch 0 0 5 0 90 0 -5 0");
+		Assert.Equal(1.4f, orbit.distance, 4);
+		Assert.Equal(1.4f, Vector3.Distance(camera.position, orbit.target.position), 4);
+		Play("touch 0 0 50 0 40 0 -50 0");
+		Assert.Equal(0.5f, orbit.distance, 4);
 
 		Play("wait 4.9");
 		Assert.Equal(yaw, camera.eulerAngles.y, 2);

@@ -17,7 +17,8 @@ public class Checkpoints : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Counts the intermediate checkpoints and hides the finish until all of them are passed.
+	/// Counts the intermediate checkpoints and hides the finish until all of them are passed; with
+	/// none, the finish stays shown.
 	/// Example: 3 checkpoints gives a total of 4, counting the finish.
 	/// </summary>
 	public void RecalcCpCount() {
@@ -34,6 +35,9 @@ public class Checkpoints : MonoBehaviour {
 					finish.SetActive(false);
 				}
 			}
+		}
+		if (checkpointsCount == 0) {
+			finish.SetActive(true);
 		}
 		allCheckpointsCount = checkpointsCount + 1;
 		guiCtrl.ShowCPCounter(curCheckpointsIndex + " /" + allCheckpointsCount);

@@ -36,10 +36,13 @@ public class TranslatingPanel : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Showing starts at once, and hiding waits delayBeforeHide seconds.
+	/// Showing starts at once and cancels a pending or running hide; hiding waits delayBeforeHide
+	/// seconds.
 	/// </summary>
 	public void Show(bool show) {
 		if(show) {
+			StopCoroutine("HudRaceSetInactive");
+			isTranslateUp = false;
 			isTranslateDown = true;
 		} else {
 			StartCoroutine("HudRaceSetInactive");
@@ -48,6 +51,7 @@ public class TranslatingPanel : MonoBehaviour {
 	
 	private IEnumerator HudRaceSetInactive() {
 		yield return new WaitForSeconds(delayBeforeHide);
+		isTranslateDown = false;
 		isTranslateUp = true;
 	}
 }

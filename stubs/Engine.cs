@@ -208,7 +208,14 @@ namespace UnityEngine {
 		public void StartCoroutine(string methodName, object value = null) {
 			MethodInfo method = Engine.Receiver(GetType(), methodName, value != null);
 			object routine = Engine.Call(this, method, method.GetParameters().Length == 0 ? null : new object[] { value });
-			Engine.StartRoutine(this, (IEnumerator)routine);
+			Engine.StartRoutine(this, (IEnumerator)routine, methodName);
+		}
+
+		/// <summary>
+		/// Stops every coroutine that StartCoroutine started on this script under methodName.
+		/// </summary>
+		public void StopCoroutine(string methodName) {
+			Engine.StopRoutines(this, methodName);
 		}
 
 		public void Invoke(string methodName, float time) {
@@ -257,6 +264,7 @@ namespace UnityEngine {
 
 		class Routine {
 			public MonoBehaviour owner;
+			public string name;
 			public IEnumerator body;
 			public float at;
 			public int frame;
@@ -476,8 +484,12 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static void StartRoutine(MonoBehaviour owner, IEnumerator body) {
-			Step(new Routine { owner = owner, body = body });
+		internal static void StartRoutine(MonoBehaviour owner, IEnumerator body, string name = null) {
+			Step(new Routine { owner = owner, name = name, body = body });
+		}
+
+		internal static void StopRoutines(MonoBehaviour owner, string name) {
+			routines.RemoveAll(r => r.owner == owner && r.name == name);
 		}
 
 		static void Step(Routine routine) {

@@ -30,6 +30,7 @@ public class GUIController : MonoBehaviour {
 	private Text messagesTxt;
 	private Text cpCounterTxt;
 	private Text moneyTxt;
+	private Color moneyColor;
 	private Text timerTxt;
 	
 	private GameObject controlGUICurrent;
@@ -40,6 +41,7 @@ public class GUIController : MonoBehaviour {
 		messagesTxt = messages.GetComponent<Text>();
 		cpCounterTxt = cpCounter.GetComponent<Text>();
 		moneyTxt = money.GetComponent<Text>();
+		moneyColor = moneyTxt.color;
 		timerTxt = timer.GetComponent<Text>();
 	}
 
@@ -131,13 +133,13 @@ public class GUIController : MonoBehaviour {
 
 	public void ShowMoney(string message, Color clr){
 		moneyTxt.text = message;
-		// Restores the colour that was there at the start, so an overlapping call can keep the
-		// highlight colour.
+		// Restores the text's own colour, so an overlapping call cannot keep the highlight colour.
+		StopCoroutine("ChangeColor");
 		StartCoroutine("ChangeColor", clr);
 	}
 
 	IEnumerator ChangeColor(Color clr) {
-		Color tmpColor = moneyTxt.color;
+		Color tmpColor = moneyColor;
 		moneyTxt.color = clr;
 		yield return new WaitForSeconds(1);
 		moneyTxt.color = tmpColor;

@@ -18,7 +18,13 @@ public class GarageGUIController : MonoBehaviour {
     public GameObject dialogFreeCoins;
 
     public Text moneyTxt;
+    private Color moneyColor;
     private string prefacePrice = "price : ";
+
+    void Awake()
+    {
+        moneyColor = moneyTxt.color;
+    }
 
     /// <summary>
     /// A locked car shows the price panel, buy button and lock icon. An owned car shows the select
@@ -74,15 +80,17 @@ public class GarageGUIController : MonoBehaviour {
     public void ShowMoney(string message, Color clr)
     {
         moneyTxt.text = message;
+        StopCoroutine("ChangeColor");
         StartCoroutine("ChangeColor", clr);
     }
     
     /// <summary>
-    /// Keeps clr for one second, then puts back the color the text had when the flash began.
+    /// Keeps clr for one second, then puts back the text's own color, even when an earlier flash
+    /// was still on.
     /// </summary>
     IEnumerator ChangeColor(Color clr)
     {
-        Color tmpColor = moneyTxt.color;
+        Color tmpColor = moneyColor;
         moneyTxt.color = clr;
         yield return new WaitForSeconds(1.0f);
         moneyTxt.color = tmpColor;

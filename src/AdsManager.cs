@@ -151,8 +151,8 @@ public class AdsManager : MonoBehaviour {
 			}
 			break;
 		case Location.MoreGames: 
-			// Raised for 60 seconds so the Escape handler does not leave the scene while the
-			// more-apps screen is open.
+			// Raised for 60 seconds from the latest request so the Escape handler does not leave
+			// the scene while the more-apps screen is open.
 			isMoreGames = true;
 			if (AdColony.IsVideoAvailable(adcolonyZone)) {
 				AdColony.ShowVideoAd(adcolonyZone);
@@ -160,6 +160,7 @@ public class AdsManager : MonoBehaviour {
 				UnityEngine.Advertisements.Advertisement.Show();
 			}
 			ChartboostSDK.Chartboost.showMoreApps(ChartboostSDK.CBLocation.Default);
+			StopCoroutine("DisableMoreGames");
 			StartCoroutine("DisableMoreGames");
 			break;
 		}

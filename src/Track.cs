@@ -12,13 +12,13 @@ public class Track : MonoBehaviour {
 	public SpriteRenderer completedCheckIcon;
 	public bool hideAfterComplete;
 	
-	private bool gameCompeted;
+	private bool gameCompleted;
 
 	void Start () {
 		// "AllTrack" saved as 1 keeps start points of completed tracks visible.
 		if(PlayerPrefs.HasKey("AllTrack")) {
 			if(PlayerPrefs.GetInt("AllTrack") == 1) {
-				gameCompeted = true;
+				gameCompleted = true;
 			}
 		}
 		
@@ -32,7 +32,7 @@ public class Track : MonoBehaviour {
 			// its start point.
 			if(PlayerPrefs.HasKey("Track" + trackNum) && PlayerPrefs.GetInt("Track" + trackNum) == 1) {
 				completedCheckIcon.enabled = true;
-				if(hideAfterComplete && !gameCompeted) {
+				if(hideAfterComplete && !gameCompleted) {
 					startPoint.gameObject.SetActive(false);						
 				}
 			} else {

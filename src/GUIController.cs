@@ -139,10 +139,9 @@ public class GUIController : MonoBehaviour {
 	}
 
 	IEnumerator ChangeColor(Color clr) {
-		Color tmpColor = moneyColor;
 		moneyTxt.color = clr;
 		yield return new WaitForSeconds(1);
-		moneyTxt.color = tmpColor;
+		moneyTxt.color = moneyColor;
 	}
 	
 	/// <summary>

@@ -90,9 +90,8 @@ public class GarageGUIController : MonoBehaviour {
     /// </summary>
     IEnumerator ChangeColor(Color clr)
     {
-        Color tmpColor = moneyColor;
         moneyTxt.color = clr;
         yield return new WaitForSeconds(1.0f);
-        moneyTxt.color = tmpColor;
+        moneyTxt.color = moneyColor;
     }
 }

@@ -99,12 +99,12 @@ public class GameController : MonoBehaviour {
 			Time.timeScale = 0.000000001f;
 			AudioListener.pause = true;
 			guiCtrl.ShowBrief(true);
-			Track temp = track[num].GetComponent<Track>();
-			guiCtrl.SetBriefPic(temp.image);
-			startPoint = temp.startPoint;
-			timeToWin = temp.timeToWin;
-			rewardForCheckpoint = temp.rewardForCheckpoint;
-			rewardForWin = temp.rewardForWin;
+			Track curTrack = track[num];
+			guiCtrl.SetBriefPic(curTrack.image);
+			startPoint = curTrack.startPoint;
+			timeToWin = curTrack.timeToWin;
+			rewardForCheckpoint = curTrack.rewardForCheckpoint;
+			rewardForWin = curTrack.rewardForWin;
 		}
 	}
 
@@ -130,7 +130,7 @@ public class GameController : MonoBehaviour {
 		// completion.
 		PlayerPrefs.SetInt("Track" + curTrackIndex, 1);
 
-		Track curTrack = track[curTrackIndex].GetComponent<Track>();
+		Track curTrack = track[curTrackIndex];
 
 		curTrack.completedCheckIcon.enabled = true;
 		if (!curTrack.hideAfterComplete) {
@@ -154,7 +154,7 @@ public class GameController : MonoBehaviour {
 			// Once every track is done, all start points are shown again, even ones set to hide
 			// after completion.
 			foreach (Track t in track) {
-				t.GetComponent<Track>().startPoint.gameObject.SetActive(true);
+				t.startPoint.gameObject.SetActive(true);
 			}
 		}
 
@@ -177,7 +177,7 @@ public class GameController : MonoBehaviour {
 	/// a loss.
 	/// </summary>
 	void TimeIsOut() {
-		track[curTrackIndex].GetComponent<Track>().startPoint.gameObject.SetActive(true);
+		track[curTrackIndex].startPoint.gameObject.SetActive(true);
 		StartCoroutine ("PlayerLoseCoroutine");
 	}
 	
@@ -198,7 +198,7 @@ public class GameController : MonoBehaviour {
 		isRace = false;
 		ShowAnotherRaceIcons(true);
 		guiCtrl.SetRaceHud(isRace);
-		track[curTrackIndex].GetComponent<Track>().checkpoints.gameObject.SetActive(false);
+		track[curTrackIndex].checkpoints.gameObject.SetActive(false);
 		guiCtrl.LoseMessage();
 		yield return new WaitForSeconds(1);
 		if (AdsManager.Instance) {
@@ -249,7 +249,7 @@ public class GameController : MonoBehaviour {
 	public void ResetCar() {
 		curCar.transform.position = resetPoint.position;
 		if (lookAtPoint) {
-			curCar.transform.LookAt(new Vector3(lookAtPoint.transform.position.x, curCar.transform.position.y, lookAtPoint.transform.position.z));
+			curCar.transform.LookAt(new Vector3(lookAtPoint.position.x, curCar.transform.position.y, lookAtPoint.position.z));
 		} else {
 			curCar.transform.rotation = Quaternion.LookRotation(resetPoint.right);
 		}
@@ -263,13 +263,13 @@ public class GameController : MonoBehaviour {
 		Time.timeScale = 1.0f;
 		AudioListener.pause = false;
 		guiCtrl.ShowBrief(false);
-		track[curTrackIndex].GetComponent<Track>().checkpoints.gameObject.SetActive(true);
-		track[curTrackIndex].GetComponent<Track>().startPoint.gameObject.SetActive(false);
+		track[curTrackIndex].checkpoints.gameObject.SetActive(true);
+		track[curTrackIndex].startPoint.gameObject.SetActive(false);
 		timer.SetTime(timeToWin);
 		// Clears leftover motion so the car does not slide when the race begins.
 		curCar.GetComponent<Rigidbody>().velocity = Vector3.zero;
 		curCar.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
-		curCar.transform.rotation = startPoint.transform.rotation;
+		curCar.transform.rotation = startPoint.rotation;
 		SetResetPoint(startPoint);
 	}
 	

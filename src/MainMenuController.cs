@@ -25,7 +25,7 @@ public class MainMenuController : MonoBehaviour {
 
 	public void OnBtnRate() {
 		// The store page opens only when a bundle identifier is set in the inspector.
-		if(bundleIdentifier != string.Empty && !bundleIdentifier.Equals(string.Empty)) {
+		if(!bundleIdentifier.Equals(string.Empty)) {
 			Application.OpenURL("https://play.google.com/store/apps/details?id=" + bundleIdentifier);
 		} else {
 			Debug.Log("Google Play Game Link not defined");
@@ -56,7 +56,7 @@ public class MainMenuController : MonoBehaviour {
 	}
 	
 	public void OnBtnJoin() {
-		if(socialGroupLink != string.Empty && !socialGroupLink.Equals(string.Empty)) {
+		if(!socialGroupLink.Equals(string.Empty)) {
 			Application.OpenURL(socialGroupLink);
 		} else {
 			Debug.Log("Social Group Link not defined");

@@ -173,7 +173,7 @@ public class GameController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Probably called by message from the timer; it reopens this track's start point and counts as
+	/// Sent by the Timer when the time runs out; it reopens this track's start point and counts as
 	/// a loss.
 	/// </summary>
 	void TimeIsOut() {
